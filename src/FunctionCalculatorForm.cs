@@ -238,6 +238,11 @@ namespace FunctionCalculator
 
 		private void GetImageInfo()
 		{
+			// Loaded images may be indexed (GIF); 32bpp copies can be drawn on and keep the colour key.
+			panelImage = new Bitmap(panelImage);
+			colorImage = new Bitmap(colorImage);
+			num1Image = new Bitmap(num1Image);
+			num2Image = new Bitmap(num2Image);
 			GetAreaColor();
 			GetDrawArea();
 			GetNumPos();
@@ -438,8 +443,8 @@ namespace FunctionCalculator
 			try
 			{
 				RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\FennoRio\\OneHandCalc");
-				i = (int)rKey.GetValue("KeyPanelMode", RegistryValueKind.DWord);
-				currentSkinDirectory = (string)rKey.GetValue("KeyPanelDirectory", RegistryValueKind.String);
+				i = (int)rKey.GetValue("KeyPanelMode", 1);
+				currentSkinDirectory = (string)rKey.GetValue("KeyPanelDirectory", "");
 				rKey.Close();
 			}
 			catch (Exception ex)
