@@ -15,6 +15,22 @@ namespace FunctionCalculator.Tests
 	internal class CalcForm : FunctionCalculatorForm
 	{
 		const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+		public const string SettingsKey = "Software\\FennoRio\\OneHandCalc";
+
+		/// <summary>
+		/// Runs steps split by spaces: a menu path such as "Functions|Trigo|sin", a key name such as
+		/// Up or Return, else keys to type.
+		/// </summary>
+		public void Do(string steps)
+		{
+			Keys key;
+			foreach (string step in steps.Split(' '))
+			{
+				if (step.Contains("|")) Choose(step.Split('|'));
+				else if (step.Length > 1 && char.IsLetter(step[0]) && Enum.TryParse(step, out key)) Press(key);
+				else Type(step);
+			}
+		}
 
 		/// <summary>
 		/// Types keys as KeyPress events, each followed by its KeyUp. '\b' is Backspace.

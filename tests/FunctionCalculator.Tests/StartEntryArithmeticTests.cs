@@ -7,12 +7,10 @@ namespace FunctionCalculator.Tests
 {
 	public class StartEntryArithmeticTests
 	{
-		const string SettingsKey = "Software\\FennoRio\\OneHandCalc";
-
 		[Fact]
 		public void StartOnFreshProfileShowsZeroDegAndWritesSettings()
 		{
-			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(SettingsKey))
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CalcForm.SettingsKey))
 			{
 				key.DeleteValue("KeyPanelMode", false);
 				key.DeleteValue("KeyPanelDirectory", false);
@@ -27,7 +25,7 @@ namespace FunctionCalculator.Tests
 				Assert.False(form.Lit("arith"));
 				Assert.True(form.Item("Others", "Skin", "Default").Checked);
 			}
-			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(SettingsKey))
+			using (RegistryKey key = Registry.CurrentUser.OpenSubKey(CalcForm.SettingsKey))
 			{
 				Assert.Equal(1, key.GetValue("KeyPanelMode"));
 				Assert.Equal("", key.GetValue("KeyPanelDirectory"));
