@@ -522,9 +522,7 @@ namespace FunctionCalculator
 			SetOtherMenus();
 			// Rebuilding replaces the whole menu bar, including the check-marked items held in
 			// fields.
-			Menu = new MainMenu();
-			Menu.MenuItems.Add(functionsMenu);
-			Menu.MenuItems.Add(othersMenu);
+			Menu = new MainMenu(new MenuItem[] { functionsMenu, othersMenu });
 		}
 
 		private void SetRealFunctionsMenus()
@@ -620,13 +618,13 @@ namespace FunctionCalculator
 			memMenu.MenuItems.Add(CreateMenuItem("MC", new EventHandler(this.OtherFunction_Click)));
 
 			//Angleメニューの作成
-			//Angleチェックマークは初期値をDegにしておく（Deg以外全部false）
+			//Angleチェックマークは現在の角度単位(nowAngle)に合わせる
 			degMenuItem = CreateMenuItem("Deg", new EventHandler(this.OtherFunction_Click));
-			degMenuItem.Checked = true;
+			degMenuItem.Checked = (nowAngle == angle.degree);
 			radMenuItem = CreateMenuItem("Rad", new EventHandler(this.OtherFunction_Click));
-			radMenuItem.Checked = false;
+			radMenuItem.Checked = (nowAngle == angle.radian);
 			gradMenuItem = CreateMenuItem("Grad", new EventHandler(this.OtherFunction_Click));
-			gradMenuItem.Checked = false;
+			gradMenuItem.Checked = (nowAngle == angle.gradian);
 
 			MenuItem angleMenu = new MenuItem();
 			angleMenu.Text = "Angle";
@@ -875,6 +873,14 @@ namespace FunctionCalculator
 							newTxt = newTxt + ".";
 							pushedPeriod = true;
 						}
+					}
+					// In Hex the period key opens the A-F menu at the key. Under Mono the pick is
+					// typed inside Show, so it must pass flgPushed and its text is read back.
+					else if (nowRadix == radix.hex)
+					{
+						flgPushed = false;
+						ShowHexShortcutMenu(pointX, pointY);
+						newTxt = x.disp;
 					}
 				}
 				else if (keyChar == "BS")
@@ -1677,8 +1683,8 @@ namespace FunctionCalculator
 				case "Real":
 					nowRadix = radix.real;
 					// nowRadix must be set before rebuilding the menus, since the hex letter items
-					// depend on it. The rebuild also recreates the Angle and Radix items with
-					// their default check marks.
+					// depend on it. The rebuild recreates the Angle items checked after nowAngle
+					// and the Radix items with their default check marks, set again below.
 					SetMainMenus(true);
 					x.cardinalNumber = nowRadix;
 					y.cardinalNumber = nowRadix;
