@@ -163,11 +163,11 @@ namespace FunctionCalculator
 			Bitmap img = null;
 			for (int i = 0; i < fileType.Length; i++)
 			{
-				if (File.Exists(directoryName + "\\" + fileName + fileType[i]))
+				if (File.Exists(directoryName + Path.DirectorySeparatorChar + fileName + fileType[i]))
 				{
 					try
 					{
-						img = new Bitmap(directoryName + "\\" + fileName + fileType[i]);
+						img = new Bitmap(directoryName + Path.DirectorySeparatorChar + fileName + fileType[i]);
 					}
 					catch (Exception ex)
 					{
@@ -209,10 +209,10 @@ namespace FunctionCalculator
 			//パネル指定ディレクトリにある画像(panel, mask, num1, num2)を読み込む。
 			else
 			{
-				panelImage = LoadImage(currentDirectory + "\\" + skinDirectory, "panel");
-				colorImage = LoadImage(currentDirectory + "\\" + skinDirectory, "mask");
-				num1Image = LoadImage(currentDirectory + "\\" + skinDirectory, "num1");
-				num2Image = LoadImage(currentDirectory + "\\" + skinDirectory, "num2");
+				panelImage = LoadImage(currentDirectory + Path.DirectorySeparatorChar + skinDirectory, "panel");
+				colorImage = LoadImage(currentDirectory + Path.DirectorySeparatorChar + skinDirectory, "mask");
+				num1Image = LoadImage(currentDirectory + Path.DirectorySeparatorChar + skinDirectory, "num1");
+				num2Image = LoadImage(currentDirectory + Path.DirectorySeparatorChar + skinDirectory, "num2");
 
 				//読み込みが正常にできたらパネルに画像情報を格納して
 				//失敗したら、通常モードにする。
@@ -261,7 +261,7 @@ namespace FunctionCalculator
 			{
 				if (CheckSkinDirectory(s))
 				{
-					skinDirs.Add(s.Substring(s.LastIndexOf(@"\") + 1));
+					skinDirs.Add(s.Substring(s.LastIndexOf(Path.DirectorySeparatorChar) + 1));
 				}
 			}
 			return (string[])skinDirs.ToArray(typeof(string));
@@ -277,25 +277,25 @@ namespace FunctionCalculator
 
 			for (i = 0; i < fileType.Length; i++)
 			{
-				if (File.Exists(directoryName + @"\panel" + fileType[i])) break;
+				if (File.Exists(directoryName + Path.DirectorySeparatorChar + "panel" + fileType[i])) break;
 			}
 			if (i == fileType.Length) flgRet = false;
 
 			for (i = 0; i < fileType.Length; i++)
 			{
-				if (File.Exists(directoryName + @"\mask" + fileType[i])) break;
+				if (File.Exists(directoryName + Path.DirectorySeparatorChar + "mask" + fileType[i])) break;
 			}
 			if (i == fileType.Length) flgRet = false;
 
 			for (i = 0; i < fileType.Length; i++)
 			{
-				if (File.Exists(directoryName + @"\num1" + fileType[i])) break;
+				if (File.Exists(directoryName + Path.DirectorySeparatorChar + "num1" + fileType[i])) break;
 			}
 			if (i == fileType.Length) flgRet = false;
 
 			for (i = 0; i < fileType.Length; i++)
 			{
-				if (File.Exists(directoryName + @"\num2" + fileType[i])) break;
+				if (File.Exists(directoryName + Path.DirectorySeparatorChar + "num2" + fileType[i])) break;
 			}
 			if (i == fileType.Length) flgRet = false;
 

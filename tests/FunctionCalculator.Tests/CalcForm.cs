@@ -95,6 +95,15 @@ namespace FunctionCalculator.Tests
 		}
 
 		/// <summary>
+		/// The texts of the items under a menu path, split by spaces.
+		/// </summary>
+		public string Texts(params string[] path)
+		{
+			System.Windows.Forms.Menu menu = path.Length == 0 ? (System.Windows.Forms.Menu)Menu : Item(path);
+			return string.Join(" ", menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
+		}
+
+		/// <summary>
 		/// The text Draw last built from the display, as copied to the clipboard.
 		/// </summary>
 		public string Display

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,11 +5,6 @@ namespace FunctionCalculator.Tests
 {
 	public class RadixTests
 	{
-		static string Texts(Menu menu)
-		{
-			return string.Join(" ", menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
-		}
-
 		[Fact]
 		public void RadixConvertsDropsDigitsAndKeepsTheMenus()
 		{
@@ -33,8 +27,8 @@ namespace FunctionCalculator.Tests
 					form.Do("\b" + change[2]);
 					Assert.Equal(change[3], form.Display);
 
-					Assert.Equal("Functions Others", Texts(form.Menu));
-					Assert.Equal(change[4], Texts(form.Item("Functions")));
+					Assert.Equal("Functions Others", form.Texts());
+					Assert.Equal(change[4], form.Texts("Functions"));
 					// The menu bar still takes its room above the client area.
 					Assert.True(form.ClientSize.Height <= clientHeight);
 					Assert.True(form.Item("Others", "Radix", change[0]).Checked);

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -19,7 +18,7 @@ namespace FunctionCalculator.Tests
 			{
 				form.Show();
 				Application.DoEvents();
-				Assert.Equal(new[] { "Functions", "Others" }, form.Menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
+				Assert.Equal("Functions Others", form.Texts());
 				Assert.Equal("0", form.Display);
 				Assert.True(form.Lit("angle"));
 				Assert.False(form.Lit("arith"));
