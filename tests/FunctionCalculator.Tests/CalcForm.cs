@@ -35,7 +35,7 @@ namespace FunctionCalculator.Tests
 		/// <summary>
 		/// Types keys as KeyPress events, each followed by its KeyUp. '\b' is Backspace.
 		/// </summary>
-		public void Type(string keys)
+		void Type(string keys)
 		{
 			foreach (char c in keys)
 			{
@@ -44,33 +44,37 @@ namespace FunctionCalculator.Tests
 			}
 		}
 
-		public void Press(params Keys[] keys)
+		void Press(Keys key)
 		{
-			foreach (Keys k in keys)
-			{
-				OnKeyDown(new KeyEventArgs(k));
-				OnKeyUp(new KeyEventArgs(k));
-			}
+			OnKeyDown(new KeyEventArgs(key));
+			OnKeyUp(new KeyEventArgs(key));
+		}
+
+		static int AreaIndex(string area)
+		{
+			return (int)Enum.Parse(typeof(FunctionCalculatorForm).GetNestedType("panelArea", BindingFlags.NonPublic), area);
 		}
 
 		/// <summary>
-		/// Clicks the middle of a panelArea of the built-in mask, scaled to the form the way
-		/// MouseDown scales back.
+		/// Clicks the middle of each panelArea named, found in the built-in mask and scaled to the
+		/// form the way MouseDown scales back.
 		/// </summary>
-		public void ClickArea(string area)
+		public void ClickArea(params string[] areas)
 		{
-			int index = (int)Enum.Parse(typeof(FunctionCalculatorForm).GetNestedType("panelArea", BindingFlags.NonPublic), area);
 			using (Bitmap mask = new Bitmap(new Bitmap(typeof(FunctionCalculatorForm).Assembly.GetManifestResourceStream("FunctionCalculator.panelColor.gif"))))
 			{
 				int[] legend = Enumerable.Range(0, mask.Width).Select(i => mask.GetPixel(i, mask.Height - 1).ToArgb() & 0xFFFFFF)
 					.Where(c => c != 0 && c != 0xFFFFFF).Distinct().ToArray();
-				long sx = 0, sy = 0, n = 0;
-				for (int y = 0; y < mask.Height - 1; y++)
-					for (int x = 0; x < mask.Width; x++)
-						if ((mask.GetPixel(x, y).ToArgb() & 0xFFFFFF) == legend[index]) { sx += x; sy += y; n++; }
-				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, (int)(sx / n) * Width / mask.Width, (int)(sy / n) * Height / mask.Height, 0);
-				OnMouseDown(e);
-				OnMouseUp(e);
+				foreach (string area in areas)
+				{
+					long sx = 0, sy = 0, n = 0;
+					for (int y = 0; y < mask.Height - 1; y++)
+						for (int x = 0; x < mask.Width; x++)
+							if ((mask.GetPixel(x, y).ToArgb() & 0xFFFFFF) == legend[AreaIndex(area)]) { sx += x; sy += y; n++; }
+					MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, (int)(sx / n) * Width / mask.Width, (int)(sy / n) * Height / mask.Height, 0);
+					OnMouseDown(e);
+					OnMouseUp(e);
+				}
 			}
 		}
 
@@ -116,8 +120,7 @@ namespace FunctionCalculator.Tests
 		/// </summary>
 		public int[] Indicator(string area)
 		{
-			int index = (int)Enum.Parse(typeof(FunctionCalculatorForm).GetNestedType("panelArea", BindingFlags.NonPublic), area);
-			Point p = ((Point[])Field("drawAreaPoint"))[index];
+			Point p = ((Point[])Field("drawAreaPoint"))[AreaIndex(area)];
 			Bitmap off = (Bitmap)Field("offImg");
 			Bitmap num2 = (Bitmap)Field("num2Image");
 			int h = (int)Field("num2Height");
@@ -125,7 +128,7 @@ namespace FunctionCalculator.Tests
 		}
 
 		/// <summary>
-		/// True when the indicator cell holds more than the panel under it.
+		/// True when something is drawn in the indicator cell, which the built-in panel leaves one colour.
 		/// </summary>
 		public bool Lit(string area)
 		{

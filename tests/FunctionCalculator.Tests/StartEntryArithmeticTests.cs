@@ -36,21 +36,18 @@ namespace FunctionCalculator.Tests
 		{
 			using (CalcForm form = new CalcForm())
 			{
-				form.Type("12#5#3");
+				form.Do("12#5#3");
 				Assert.Equal("12.53", form.Display);
-				form.Type("*");
+				form.Do("*");
 				Assert.Equal("-12.53", form.Display);
-				form.Type("\b");
+				form.Do("\b");
 				Assert.Equal("0", form.Display);
-				form.Type("12345678901234567890");
+				form.Do("12345678901234567890");
 				Assert.Equal("123456789012345", form.Display);
 
 				form.ClickArea("clrBtn");
 				Assert.Equal("0", form.Display);
-				form.ClickArea("pad4");
-				form.ClickArea("period");
-				form.ClickArea("pad2");
-				form.ClickArea("sign");
+				form.ClickArea("pad4", "period", "pad2", "sign");
 				Assert.Equal("-4.2", form.Display);
 			}
 		}
@@ -60,37 +57,25 @@ namespace FunctionCalculator.Tests
 		{
 			using (CalcForm form = new CalcForm())
 			{
-				form.Type("12");
-				form.Press(Keys.Up);
+				form.Do("12 Up");
 				Assert.True(form.Lit("arith"));
-				form.Type("3");
-				form.Press(Keys.Return);
+				form.Do("3 Return");
 				Assert.Equal("15", form.Display);
 				Assert.False(form.Lit("arith"));
 
 				// Chains accumulate: 15 + 5 × 2 = gives 40.
-				form.Press(Keys.Up);
-				form.Type("5");
-				form.Press(Keys.Left);
+				form.Do("Up 5 Left");
 				Assert.Equal("20", form.Display);
-				form.Type("2");
-				form.Press(Keys.Return);
+				form.Do("2 Return");
 				Assert.Equal("40", form.Display);
 
 				// A zero divisor skips the division; the 0 entered stays shown.
-				form.Press(Keys.Right);
-				form.Type("0");
-				form.Press(Keys.Return);
+				form.Do("Right 0 Return");
 				Assert.Equal("0", form.Display);
 
-				form.ClickArea("pad5");
-				form.ClickArea("arrowUp");
-				form.ClickArea("pad7");
-				form.ClickArea("enterBtn");
+				form.ClickArea("pad5", "arrowUp", "pad7", "enterBtn");
 				Assert.Equal("12", form.Display);
-				form.ClickArea("arrowRight");
-				form.ClickArea("pad3");
-				form.ClickArea("enterBtn");
+				form.ClickArea("arrowRight", "pad3", "enterBtn");
 				Assert.Equal("36", form.Display);
 			}
 		}
