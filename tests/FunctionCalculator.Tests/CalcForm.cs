@@ -50,6 +50,14 @@ namespace FunctionCalculator.Tests
 			OnKeyUp(new KeyEventArgs(key));
 		}
 
+		/// <summary>
+		/// A 32bpp copy of a built-in skin image embedded in the program.
+		/// </summary>
+		public static Bitmap BuiltIn(string name)
+		{
+			return new Bitmap(new Bitmap(typeof(FunctionCalculatorForm).Assembly.GetManifestResourceStream("FunctionCalculator." + name)));
+		}
+
 		static int AreaIndex(string area)
 		{
 			return (int)Enum.Parse(typeof(FunctionCalculatorForm).GetNestedType("panelArea", BindingFlags.NonPublic), area);
@@ -61,7 +69,7 @@ namespace FunctionCalculator.Tests
 		/// </summary>
 		public void ClickArea(params string[] areas)
 		{
-			using (Bitmap mask = new Bitmap(new Bitmap(typeof(FunctionCalculatorForm).Assembly.GetManifestResourceStream("FunctionCalculator.panelColor.gif"))))
+			using (Bitmap mask = BuiltIn("panelColor.gif"))
 			{
 				int[] legend = Enumerable.Range(0, mask.Width).Select(i => mask.GetPixel(i, mask.Height - 1).ToArgb() & 0xFFFFFF)
 					.Where(c => c != 0 && c != 0xFFFFFF).Distinct().ToArray();

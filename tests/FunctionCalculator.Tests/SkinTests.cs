@@ -8,11 +8,6 @@ namespace FunctionCalculator.Tests
 {
 	public class SkinTests
 	{
-		static Bitmap BuiltIn(string name)
-		{
-			return new Bitmap(new Bitmap(typeof(FunctionCalculatorForm).Assembly.GetManifestResourceStream("FunctionCalculator." + name)));
-		}
-
 		static Color Corner(CalcForm form)
 		{
 			form.Do("Return");
@@ -29,15 +24,15 @@ namespace FunctionCalculator.Tests
 			Directory.CreateDirectory(incomplete);
 			try
 			{
-				using (Bitmap panel = BuiltIn("calcPanel.gif"))
+				using (Bitmap panel = CalcForm.BuiltIn("calcPanel.gif"))
 				{
 					panel.SetPixel(1, 1, Color.Red);
 					panel.Save(Path.Combine(skin, "panel.png"), ImageFormat.Png);
 					panel.Save(Path.Combine(incomplete, "panel.png"), ImageFormat.Png);
 				}
-				BuiltIn("panelColor.gif").Save(Path.Combine(skin, "mask.gif"), ImageFormat.Gif);
-				BuiltIn("num1.gif").Save(Path.Combine(skin, "num1.gif"), ImageFormat.Gif);
-				BuiltIn("num2.gif").Save(Path.Combine(skin, "num2.bmp"), ImageFormat.Bmp);
+				CalcForm.BuiltIn("panelColor.gif").Save(Path.Combine(skin, "mask.gif"), ImageFormat.Gif);
+				CalcForm.BuiltIn("num1.gif").Save(Path.Combine(skin, "num1.gif"), ImageFormat.Gif);
+				CalcForm.BuiltIn("num2.gif").Save(Path.Combine(skin, "num2.bmp"), ImageFormat.Bmp);
 				File.Copy(Path.Combine(skin, "mask.gif"), Path.Combine(incomplete, "mask.gif"));
 				File.Copy(Path.Combine(skin, "num1.gif"), Path.Combine(incomplete, "num1.gif"));
 
