@@ -230,6 +230,8 @@ namespace FunctionCalculator
 				}
 			}
 			// The off-screen buffer follows the panel image size; Draw stretches it to the form.
+			if (g != null) g.Dispose();
+			if (offImg != null) offImg.Dispose();
 			offImg = new Bitmap(panelImage.Width, panelImage.Height);
 			g = Graphics.FromImage(offImg);
 
@@ -1080,31 +1082,39 @@ namespace FunctionCalculator
 			{
 				// Percent rescales the right operand and then acts like Enter. 200 + 10 % gives
 				// xx=20 and 220; 200 × 10 % gives xx=0.1 and 20.
-				switch (nowArithOp)
+				try
 				{
-					case arithmeticOp.add:
-						xx = yy * (xx / 100);
-						break;
-					case arithmeticOp.sub:
-						xx = yy * (xx / 100);
-						break;
-					case arithmeticOp.mul:
-						xx = xx / 100;
-						break;
-					case arithmeticOp.div:
-						xx = xx / 100;
-						break;
-					case arithmeticOp.permutation:
-						xx = yy * (xx / 100);
-						break;
-					case arithmeticOp.combination:
-						xx = yy * (xx / 100);
-						break;
-					case arithmeticOp.pow:
-						xx = yy * (xx / 100);
-						break;
-					default:
-						break;
+					switch (nowArithOp)
+					{
+						case arithmeticOp.add:
+							xx = yy * (xx / 100);
+							break;
+						case arithmeticOp.sub:
+							xx = yy * (xx / 100);
+							break;
+						case arithmeticOp.mul:
+							xx = xx / 100;
+							break;
+						case arithmeticOp.div:
+							xx = xx / 100;
+							break;
+						case arithmeticOp.permutation:
+							xx = yy * (xx / 100);
+							break;
+						case arithmeticOp.combination:
+							xx = yy * (xx / 100);
+							break;
+						case arithmeticOp.pow:
+							xx = yy * (xx / 100);
+							break;
+						default:
+							break;
+					}
+				}
+				catch (OverflowException)
+				{
+					// Past decimal's range the operand becomes the error value, as in CheckDouble.
+					xx = decimal.MaxValue;
 				}
 				// Percent never stays in nowArithOp, which keeps Draw's num2PosY[(int)nowArithOp]
 				// within the operator rows.
@@ -1117,47 +1127,56 @@ namespace FunctionCalculator
 				// The calculation runs only when a fresh value was entered or constant mode is on.
 				// Pressing 2 + − with no entry in between keeps 2 and just replaces the pending
 				// operator.
-				switch (nowArithOp)
+				try
 				{
-					case arithmeticOp.add:
-						if (flgArithChk || constCalcFlag) result = yy + xx;
-						break;
-					case arithmeticOp.sub:
-						if (flgArithChk || constCalcFlag) result = yy - xx;
-						break;
-					case arithmeticOp.mul:
-						if (flgArithChk || constCalcFlag) result = yy * xx;
-						break;
-					case arithmeticOp.div:
-						// A zero divisor skips the division, so result keeps dispTerm's value.
-						if ((flgArithChk || constCalcFlag) && xx != 0) result = yy / xx;
-						break;
-					case arithmeticOp.pow:
-						if (flgArithChk || constCalcFlag) result = CheckDouble(Math.Pow((double)yy, (double)xx));
-						break;
-					case arithmeticOp.permutation:
-						if (flgArithChk || constCalcFlag) result = CheckDouble(Permutation((double)yy, (double)xx));
-						break;
-					case arithmeticOp.combination:
-						if (flgArithChk || constCalcFlag) result = CheckDouble(Combination((double)yy, (double)xx));
-						break;
-					case arithmeticOp.and:
-						// Logic operators truncate both operands to int before combining them.
-						if (flgArithChk || constCalcFlag) result = ((int)yy & (int)xx);
-						break;
-					case arithmeticOp.or:
-						if (flgArithChk || constCalcFlag) result = ((int)yy | (int)xx);
-						break;
-					case arithmeticOp.xor:
-						if (flgArithChk || constCalcFlag) result = ((int)yy ^ (int)xx);
-						break;
-					case arithmeticOp.none:
-						// With no pending operator, the first operator only stores the shown value
-						// as the left operand.
-						y = dispTerm;
-						break;
-					default:
-						break;
+					switch (nowArithOp)
+					{
+						case arithmeticOp.add:
+							if (flgArithChk || constCalcFlag) result = yy + xx;
+							break;
+						case arithmeticOp.sub:
+							if (flgArithChk || constCalcFlag) result = yy - xx;
+							break;
+						case arithmeticOp.mul:
+							if (flgArithChk || constCalcFlag) result = yy * xx;
+							break;
+						case arithmeticOp.div:
+							// A zero divisor skips the division, so result keeps dispTerm's value.
+							if ((flgArithChk || constCalcFlag) && xx != 0) result = yy / xx;
+							break;
+						case arithmeticOp.pow:
+							if (flgArithChk || constCalcFlag) result = CheckDouble(Math.Pow((double)yy, (double)xx));
+							break;
+						case arithmeticOp.permutation:
+							if (flgArithChk || constCalcFlag) result = CheckDouble(Permutation((double)yy, (double)xx));
+							break;
+						case arithmeticOp.combination:
+							if (flgArithChk || constCalcFlag) result = CheckDouble(Combination((double)yy, (double)xx));
+							break;
+						case arithmeticOp.and:
+							// Logic operators truncate both operands to long before combining them.
+							if (flgArithChk || constCalcFlag) result = ((long)yy & (long)xx);
+							break;
+						case arithmeticOp.or:
+							if (flgArithChk || constCalcFlag) result = ((long)yy | (long)xx);
+							break;
+						case arithmeticOp.xor:
+							if (flgArithChk || constCalcFlag) result = ((long)yy ^ (long)xx);
+							break;
+						case arithmeticOp.none:
+							// With no pending operator, the first operator only stores the shown value
+							// as the left operand.
+							y = dispTerm;
+							break;
+						default:
+							break;
+					}
+				}
+				catch (OverflowException)
+				{
+					// A result past decimal's range, or past long's for the logic operators, becomes the
+					// error value that CheckDouble gives.
+					result = decimal.MaxValue;
 				}
 			
 				// In constant mode only the display changes, so y keeps the constant for the next
@@ -1310,7 +1329,15 @@ namespace FunctionCalculator
 					flgArithChk = true;
 					break;
 				case "x^2":
-					dispTerm.reg = dispTerm.reg * dispTerm.reg;
+					try
+					{
+						dispTerm.reg = dispTerm.reg * dispTerm.reg;
+					}
+					catch (OverflowException)
+					{
+						// Past decimal's range the square becomes the error value, as in CheckDouble.
+						dispTerm.reg = decimal.MaxValue;
+					}
 					flgArithChk = true;
 					break;
 				case "sqrt":
@@ -1500,7 +1527,7 @@ namespace FunctionCalculator
 			//n>=r>=0かつ整数だったら
 			else if (isPosInteger(n) && isPosInteger(r))
 			{
-				if (n == r)
+				if (n == r || r == 0)
 					result = 1;
 				else
 				{
@@ -1888,6 +1915,11 @@ namespace FunctionCalculator
 			catch (FormatException)
 			{
 				result = 0;
+			}
+			catch (OverflowException)
+			{
+				// Text past decimal's range, or long's in Hex, becomes the error value.
+				result = decimal.MaxValue;
 			}
 			return (result);
 		}
@@ -2347,8 +2379,10 @@ namespace FunctionCalculator
 				set
 				{
 					structDisp = value;
-					// The text carries no sign, so reg comes out non-negative until sign is set.
+					// The text carries no sign, so reg and the sign flag come out non-negative
+					// until sign is set.
 					structReg = strToDec(structDisp);
+					structSign = true;
 				}
 			}
 			public bool sign

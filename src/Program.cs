@@ -8,7 +8,7 @@ namespace FunctionCalculator
         /// <summary>
         /// Points d'entrée principal de l'application.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         static void Main()
         {
             // Blocks until this form closes; then Main returns and the program exits.

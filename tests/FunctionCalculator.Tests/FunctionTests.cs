@@ -24,6 +24,8 @@ namespace FunctionCalculator.Tests
 		[InlineData("200 Left 10 Functions|%", "20")]
 		[InlineData("4 Functions|1/x", "0.25")]
 		[InlineData("3 Functions|x^2", "9")]
+		[InlineData("999999999999999 Functions|x^2", "Error! ")]
+		[InlineData("19 Functions|Integer|x! Up 999999999999999 Functions|%", "Error! ")]
 		[InlineData("16 Functions|sqrt", "4")]
 		[InlineData("2 Functions|x^y 10 Return", "1024")]
 		[InlineData("30 Functions|Trigo|sin", "0.5")]

@@ -71,6 +71,10 @@ namespace FunctionCalculator.Tests
 				Clipboard.SetText("-2.5");
 				form.Do("Others|Edit|Paste");
 				Assert.Equal("-2.5", form.Display);
+
+				Clipboard.SetText(new string('9', 30));
+				form.Do("Others|Edit|Paste");
+				Assert.Equal("Error! ", form.Display);
 			}
 		}
 

@@ -42,6 +42,8 @@ namespace FunctionCalculator.Tests
 				Assert.Equal("11", form.Display);
 				form.Do("Functions|Logic|Xor 1 Return");
 				Assert.Equal("10", form.Display);
+				form.Do("Others|Radix|Hex \bfffffffff Functions|Logic|And ff Return");
+				Assert.Equal("FF", form.Display);
 			}
 		}
 

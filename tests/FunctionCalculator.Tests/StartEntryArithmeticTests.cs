@@ -44,6 +44,9 @@ namespace FunctionCalculator.Tests
 				Assert.Equal("0", form.Display);
 				form.Do("12345678901234567890");
 				Assert.Equal("123456789012345", form.Display);
+				// A sign toggled between digits stays in the value.
+				form.Do("\b1*23 Up 1 Return");
+				Assert.Equal("-122", form.Display);
 
 				form.ClickArea("clrBtn");
 				Assert.Equal("0", form.Display);
@@ -72,6 +75,12 @@ namespace FunctionCalculator.Tests
 				// A zero divisor skips the division; the 0 entered stays shown.
 				form.Do("Right 0 Return");
 				Assert.Equal("0", form.Display);
+
+				// Past decimal's range the result is the error, and adding to it stays one.
+				form.Do("999999999999999 Left 999999999999999 Return");
+				Assert.Equal("Error! ", form.Display);
+				form.Do("Up 1 Return");
+				Assert.Equal("Error! ", form.Display);
 
 				form.ClickArea("pad5", "arrowUp", "pad7", "enterBtn");
 				Assert.Equal("12", form.Display);
