@@ -248,7 +248,7 @@ namespace FunctionCalculator
 			GetAreaColor();
 			GetDrawArea();
 			GetNumPos();
-			GetNumTaransColor();
+			GetNumTransColor();
 		}
 
 		/// <summary>
@@ -429,7 +429,7 @@ namespace FunctionCalculator
 		/// <summary>
 		/// The top-left pixel of each digit image is treated as transparent when drawing.
 		/// </summary>
-		private void GetNumTaransColor()
+		private void GetNumTransColor()
 		{
 			//透過色を数値画像の左上の画素と同じ色にする。
 			Color tColor = num1Image.GetPixel(0, 0);
