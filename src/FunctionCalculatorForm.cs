@@ -406,19 +406,19 @@ namespace FunctionCalculator
 			//数値画像から表示する数字のXY座標を取得する
 			int i;
 
-			i = 16;
+			i = num1PosX.Length;
 			num1Width = num1Image.Width / i;
 			for (int j = 0; j < i; j++)
 			{
 				num1PosX[j] = num1Image.Width * j / i;
 			}
-			i = 3;
+			i = num1PosY.Length;
 			num1Height = num1Image.Height / i;
 			for (int j = 0; j < i; j++)
 			{
 				num1PosY[j] = num1Image.Height * j / i;
 			}
-			i = 19;
+			i = num2PosY.Length;
 			num2Height =  num2Image.Height / i;
 			for (int j = 0; j < i; j++)
 			{
